@@ -6,8 +6,6 @@ namespace Translation
 	public class Translator : MarshalByRefObject
 	{
 		private static ArrayList observers=new ArrayList();
-		private static ArrayList temp=new ArrayList();
-		private string errMsg="";
 		
 
 		public interface IObserver
@@ -22,7 +20,8 @@ namespace Translation
 		// 注册信号接受者
 		public void ObserverRegister(IObserver obser)
 		{
-			observers.Add(obser);
+			lock(observers)
+				observers.Add(obser);
 		}
 	
 
@@ -30,9 +29,12 @@ namespace Translation
 		public string SendNotify(object file,string Module,string Path,string reserve)
 		{
 			string res="";
-			temp.Clear();
-			temp=(ArrayList)(observers.Clone());
-			observers.Clear();
+			ArrayList temp;
+			lock(observers)
+			{
+				temp=(ArrayList)(observers.Clone());
+				observers.Clear();
+			}
 			if(temp.Count==0)
 			{
 				res="服务器监控程序没有启动";
@@ -44,7 +46,7 @@ namespace Translation
 					IObserver obser=(IObserver)(temp[i]);
 					try
 					{
-						errMsg=obser.Notification(file,Module,Path,reserve);
+						string errMsg=obser.Notification(file,Module,Path,reserve);
 						if(errMsg=="")
 							res="";
 						else

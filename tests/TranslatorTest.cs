@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Translation;
 using Xunit;
 
@@ -26,5 +27,16 @@ public class TranslatorTest
 		Assert.Equal("服务器监控程序没有启动", t.SendNotify("f", "m", "p", ""));
 		t.ObserverRegister(new Observer());
 		Assert.Equal("down", t.SendNotify("f", "m", "p", ""));
+	}
+
+	[Fact]
+	public void ConcurrentCallsKeepTheLists()
+	{
+		Translator t = new Translator();
+		Parallel.For(0, 400000, i =>
+		{
+			t.ObserverRegister(new Observer { Reply = "" });
+			t.SendNotify("f", "m", "p", "");
+		});
 	}
 }
