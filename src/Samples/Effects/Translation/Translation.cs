@@ -116,7 +116,7 @@ namespace SwfDotNet.IO.Samples.Effects.Translation
 			src.Add(new StyleChangeRecord(
 					xShape*20-1,      // move a little us to not start directly on the edge
 					yShape*20-1,
-					(ushort) 2));   // Select the Image
+					2));   // Select the Image
 			src.Add(new StraightEdgeRecord(xHalf*20,0));
 			src.Add(new StraightEdgeRecord(0,yHalf*20));
 			src.Add(new StraightEdgeRecord(-xHalf*20,0));
